@@ -69,7 +69,8 @@ case "$1" in
         dotnet build tests/Ixlelin.UserPanel.Tests.csproj -nologo -v q
         start_host
         trap stop_host EXIT
-        mono tests/bin/xunit.console.exe tests/bin/Ixlelin.UserPanel.Tests.dll
+        packages=$(dotnet nuget locals global-packages -l | sed 's/^global-packages: //')
+        mono "$packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe" tests/bin/Ixlelin.UserPanel.Tests.dll
         ;;
     *)
         echo "usage: $0 start|test" >&2

@@ -13,7 +13,6 @@ namespace Dot.StreamObject
     /// </summary>
     public class StreamContext
     {
-        private const string ZFILE_NAME = "StreamContext";
         private string _ConnectionString;
         private NpgsqlConnection _Connection;
         private NpgsqlTransaction _Transaction;
@@ -85,7 +84,6 @@ namespace Dot.StreamObject
                     {
                         objCommand.Parameters.AddWithValue("p" + i, objValues[i] ?? DBNull.Value);
                     }
-                    ZZTrace.Debug(ZFILE_NAME, cSQL);
                     objAction(objCommand);
                 }
             }

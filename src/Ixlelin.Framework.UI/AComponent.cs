@@ -74,7 +74,7 @@ namespace Ixlelin.Framework.Business
             get { return "text"; }
         }
 
-        protected virtual void RenderControl(HtmlTextWriter objTextWriter, bool bEditable)
+        protected internal virtual void RenderControl(HtmlTextWriter objTextWriter, bool bEditable)
         {
             objTextWriter.Write("<input type=\"" + InputType + "\" name=\"" + Encode(Name) + "\" value=\"" + Encode(Text) + "\""
                 + (Length > 0 ? " maxlength=\"" + Length + "\"" : "")
@@ -121,7 +121,7 @@ namespace Ixlelin.Framework.UI
     /// </summary>
     public class WebCheckBox : AComponent
     {
-        protected override void RenderControl(HtmlTextWriter objTextWriter, bool bEditable)
+        protected internal override void RenderControl(HtmlTextWriter objTextWriter, bool bEditable)
         {
             WriteHidden(objTextWriter, Name, Text);
             objTextWriter.Write("<input type=\"checkbox\" onclick=\"this.previousSibling.value=this.checked?'True':'False'\""
@@ -131,7 +131,7 @@ namespace Ixlelin.Framework.UI
 
     public class WebHideBox : AComponent
     {
-        protected override void RenderControl(HtmlTextWriter objTextWriter, bool bEditable)
+        protected internal override void RenderControl(HtmlTextWriter objTextWriter, bool bEditable)
         {
             WriteHidden(objTextWriter, Name, Text);
         }
@@ -142,7 +142,7 @@ namespace Ixlelin.Framework.UI
     /// </summary>
     public class WebCaption : AComponent
     {
-        protected override void RenderControl(HtmlTextWriter objTextWriter, bool bEditable)
+        protected internal override void RenderControl(HtmlTextWriter objTextWriter, bool bEditable)
         {
             objTextWriter.Write("<span id=\"" + Encode(Name) + "\">" + Encode(Text) + "</span>");
         }
@@ -166,7 +166,7 @@ namespace Ixlelin.Framework.UI
             _Options.Add(new string[] { cValue, cCaption });
         }
 
-        protected override void RenderControl(HtmlTextWriter objTextWriter, bool bEditable)
+        protected internal override void RenderControl(HtmlTextWriter objTextWriter, bool bEditable)
         {
             objTextWriter.Write("<select name=\"" + Encode(Name) + "\"" + (bEditable ? "" : " disabled") + ">");
             foreach (string[] cOption in _Options)
@@ -178,7 +178,8 @@ namespace Ixlelin.Framework.UI
     }
 
     /// <summary>
-    /// The quick lookup: the column list, a text box and the button that posts RETRIEVE:LOOKUP.
+    /// The quick lookup: the list of columns, always shown as a list, a text box and the button
+    /// that posts RETRIEVE:LOOKUP.
     /// </summary>
     public class WebLookup : AComponent
     {
@@ -195,9 +196,9 @@ namespace Ixlelin.Framework.UI
 
         public WebOption XWebOption { get; set; }
 
-        protected override void RenderControl(HtmlTextWriter objTextWriter, bool bEditable)
+        protected internal override void RenderControl(HtmlTextWriter objTextWriter, bool bEditable)
         {
-            XWebOption.Render(objTextWriter);
+            XWebOption.RenderControl(objTextWriter, true);
             base.RenderControl(objTextWriter, true);
             objTextWriter.Write("<button type=\"button\" name=\"btn_LOOKUP\" onclick=\"zzPost('RETRIEVE:LOOKUP','VIEW','')\">&#128269;</button>");
         }
