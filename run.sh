@@ -9,7 +9,7 @@ DB=ixlelin
 
 setup() {
     local missing=""
-    for package in mono-complete mono-fastcgi-server4 nginx-light postgresql; do
+    for package in mono-complete mono-fastcgi-server4 nginx-light postgresql curl; do
         dpkg -s $package >/dev/null 2>&1 || missing="$missing $package"
     done
     if [ -n "$missing" ]; then

@@ -200,7 +200,7 @@ namespace Ixlelin.Framework.UI
         {
             XWebOption.RenderControl(objTextWriter, true);
             base.RenderControl(objTextWriter, true);
-            objTextWriter.Write("<button type=\"button\" name=\"btn_LOOKUP\" onclick=\"zzPost('RETRIEVE:LOOKUP','VIEW','')\">&#128269;</button>");
+            objTextWriter.Write("<button type=\"button\" name=\"btn_LOOKUP\" onclick=\"zzPost('RETRIEVE:LOOKUP','VIEW','')\">Search</button>");
         }
     }
 
