@@ -122,7 +122,7 @@ namespace Dot.StreamObject
             objEntity.Verified = false;
             if (objTable.Rows.Count > 0)
             {
-                Load(objEntity, objTable.Rows[0]);
+                Load(objEntity, AttributeMapping.Of(objEntity.GetType()), objTable.Rows[0]);
             }
         }
 
@@ -198,9 +198,17 @@ namespace Dot.StreamObject
         }
 
         /// <summary>
+        /// Whether the column is part of the table's primary key.
+        /// </summary>
+        public bool IsPrimaryKey(string cTable, string cColumn)
+        {
+            return PrimaryKeys(cTable).Exists(cKey => string.Equals(cKey, cColumn, StringComparison.OrdinalIgnoreCase));
+        }
+
+        /// <summary>
         /// The primary key columns of a table, read from the catalog once per context.
         /// </summary>
-        public List<string> PrimaryKeys(string cTable)
+        private List<string> PrimaryKeys(string cTable)
         {
             if (!_PrimaryKeys.ContainsKey(cTable))
             {
@@ -219,19 +227,19 @@ namespace Dot.StreamObject
         {
             List<object> objValues = new List<object>();
             DataTable objTable = Fill(objCriteria.Build(objValues), objValues);
+            List<AttributeMapping> objMappings = AttributeMapping.Of(objCriteria.EntityType);
             List<EntityObject> objEntitys = new List<EntityObject>();
             foreach (DataRow objRow in objTable.Rows)
             {
                 EntityObject objEntity = (EntityObject)Activator.CreateInstance(objCriteria.EntityType);
-                Load(objEntity, objRow);
+                Load(objEntity, objMappings, objRow);
                 objEntitys.Add(objEntity);
             }
             return objEntitys;
         }
 
-        private void Load(EntityObject objEntity, DataRow objRow)
+        private void Load(EntityObject objEntity, List<AttributeMapping> objMappings, DataRow objRow)
         {
-            List<AttributeMapping> objMappings = AttributeMapping.Of(objEntity.GetType());
             for (int i = 0; i < objMappings.Count; i++)
             {
                 if (objRow[i] != DBNull.Value)
@@ -247,7 +255,7 @@ namespace Dot.StreamObject
             int iKeys = 0;
             foreach (AttributeMapping objMapping in AttributeMapping.Of(objEntity.GetType()))
             {
-                if (PrimaryKeys(objMapping.TableName).Exists(cKey => string.Equals(cKey, objMapping.ColumnName, StringComparison.OrdinalIgnoreCase)))
+                if (IsPrimaryKey(objMapping.TableName, objMapping.ColumnName))
                 {
                     objCondition.Equals(objMapping.ColumnName, objMapping.Property.GetValue(objEntity, null));
                     iKeys++;

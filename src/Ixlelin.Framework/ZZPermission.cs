@@ -122,7 +122,7 @@ namespace Ixlelin.Framework
 
         public void getDefault(string cTable_Name, string cColumn_Name)
         {
-            PK_COLUMN_BIT = Trans.PrimaryKeys(cTable_Name).Exists(cKey => string.Equals(cKey, cColumn_Name, StringComparison.OrdinalIgnoreCase));
+            PK_COLUMN_BIT = Trans.IsPrimaryKey(cTable_Name, cColumn_Name);
         }
     }
 }
