@@ -165,7 +165,6 @@ INSERT INTO ZZBTNS VALUES
     ('BASIC', 'ADD', 'TOOLBAR', 1, 'Add', 'DEFAULT', 'ADDNEW', 'Unproven,Verified'),
     ('BASIC', 'EDIT', 'TOOLBAR', 2, 'Edit', 'RETRIEVE:', 'UPDATE', 'Verified'),
     ('BASIC', 'SAVENEW', 'TOOLBAR', 3, 'Save new', 'ADDNEW', 'VIEW', 'Unproven'),
-    ('BASIC', 'SAVE', 'TOOLBAR', 4, 'Save', 'UPDATE', 'VIEW', 'Verified'),
     ('BASIC', 'DELETE', 'TOOLBAR', 5, 'Delete', 'DELETE', 'VIEW', 'Verified'),
     ('BASIC', 'FIRST', 'TOOLBAR', 6, 'First', 'RETRIEVE:FIRST', 'VIEW', 'Unproven,Verified'),
     ('BASIC', 'PREV', 'TOOLBAR', 7, 'Prev', 'RETRIEVE:PREV', 'VIEW', 'Unproven,Verified'),
@@ -173,6 +172,10 @@ INSERT INTO ZZBTNS VALUES
     ('BASIC', 'LAST', 'TOOLBAR', 9, 'Last', 'RETRIEVE:LAST', 'VIEW', 'Unproven,Verified'),
     ('BASIC', 'CANCEL', 'TOOLBAR', 10, 'Cancel', 'RETRIEVE:CANCEL', 'VIEW', 'Unproven,Verified')
 ON CONFLICT DO NOTHING;
+
+-- Save also stands on an unproven record, so that a refused edit can be put right and saved.
+INSERT INTO ZZBTNS VALUES ('BASIC', 'SAVE', 'TOOLBAR', 4, 'Save', 'UPDATE', 'VIEW', 'Unproven,Verified')
+ON CONFLICT (BTNS_CODE, BTN_CODE) DO UPDATE SET DATA_STATUS_CODE = EXCLUDED.DATA_STATUS_CODE;
 
 INSERT INTO ZZSQL VALUES ('QID02141A',
     'SEGMTBM.SEGM_CODE, SEGMTBM.SEGM_NAME01, SEGMTBM.SEGN_CODE, SEGMTBM.SEGN_NAME01, SEGMTBM.SEGN_NAME02, SEGMTBM.SEGN_NAME03, SEGMTBM.SEGN_NAME04',

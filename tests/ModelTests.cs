@@ -126,7 +126,7 @@ namespace Ixlelin.UserPanel.Tests
         [Fact]
         public void Toolbar_ShowsTheButtonsOfTheDataStatus()
         {
-            Assert.Equal(new[] { "ADD", "SAVENEW", "FIRST", "PREV", "NEXT", "LAST", "CANCEL" }, Buttons("Unproven"));
+            Assert.Equal(new[] { "ADD", "SAVENEW", "SAVE", "FIRST", "PREV", "NEXT", "LAST", "CANCEL" }, Buttons("Unproven"));
             Assert.Equal(new[] { "ADD", "EDIT", "SAVE", "DELETE", "FIRST", "PREV", "NEXT", "LAST", "CANCEL" }, Buttons("Verified"));
         }
 

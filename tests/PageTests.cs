@@ -45,6 +45,11 @@ namespace Ixlelin.UserPanel.Tests
             Assert.Contains("name=\"Txt_SEGMTBM_SEGM_NAME01\" value=\"ZZ name ZT1\" maxlength=\"40\">", Post("RETRIEVE:", "UPDATE", "VIEW", "Txt_SEGMTBM_SEGM_CODE", "ZT1"));
             Post("UPDATE", "VIEW", "UPDATE", "Txt_SEGMTBM_SEGM_CODE", "ZT1", "Txt_SEGMTBM_SEGM_NAME01", "Changed");
             Assert.Equal("Changed/ZZTESTER", Scalar("SELECT SEGM_NAME01 || '/' || ZCHG_USER FROM SEGMTBM WHERE SEGM_CODE = 'ZT1'"));
+            string cHtml = Post("UPDATE", "VIEW", "UPDATE", "Txt_SEGMTBM_SEGM_CODE", "ZT1", "Txt_SEGMTBM_SEGM_NAME01", "");
+            Assert.Contains("SEGM_NAME01 DataMiss", cHtml);
+            Assert.Contains("name=\"btn_SAVE\"", cHtml);
+            Post("UPDATE", "VIEW", "UPDATE", "Txt_SEGMTBM_SEGM_CODE", "ZT1", "Txt_SEGMTBM_SEGM_NAME01", "Put right");
+            Assert.Equal("Put right", Scalar("SELECT SEGM_NAME01 FROM SEGMTBM WHERE SEGM_CODE = 'ZT1'"));
             Assert.Contains("SEGM_CODE DataNotFd", Post("UPDATE", "VIEW", "UPDATE", "Txt_SEGMTBM_SEGM_CODE", "ZT9", "Txt_SEGMTBM_SEGM_NAME01", "X"));
         }
 
