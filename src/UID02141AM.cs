@@ -146,7 +146,7 @@ namespace Ixlelin.UserPanel
             QueryRows qr = new QueryRows(Trans);
 
             qr.CommandText = objQLite.SQLStatement;
-            qr.Top = 10;
+            qr.Top = objEventArgs.Top;
             qr.Open();
 
 

@@ -73,9 +73,9 @@ namespace Ixlelin.UserPanel
           _XEventArgs.Data["LOOKUP_DATA"]        = _UID02141AV.ZZLookup;
           _XEventArgs.Data["LOOKUP_COLUMN_NAME"] = "SEGM_CODE";
           _UID02141AV.ZZPanels["UID02141A", "lookup"] = _UID02141AV.ZZLookup;
-          // The panel keeps the lookup text under "column" here, not a column name, and ACTIVETAB
-          // later restores it as the web option.
-          _UID02141AV.ZZPanels["UID02141A", "column"] = _UID02141AV.ZZLookup;
+          // The panel keeps the empty web option under "column", so ACTIVETAB restores no column
+          // and the next lookup falls back to SEGM_CODE again.
+          _UID02141AV.ZZPanels["UID02141A", "column"] = _UID02141AV.ZZWebOption;
         }
       }
       else if (cDefined_Code == "PICKUP")
@@ -257,6 +257,7 @@ namespace Ixlelin.UserPanel
       }
       catch (Exception Exception) 
       {
+        _UID02141AV.Exceptions.Add(new LogisticException("UID02141A", "Exception", Exception.Message));
         ZZTrace.Error(ZFILE_NAME, Exception);
         try
         {

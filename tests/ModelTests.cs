@@ -39,6 +39,8 @@ namespace Ixlelin.UserPanel.Tests
             objArgs.Data["T1"] = "SEGMTBM.SEGM_NAME01";
             objArgs.Data["V1"] = "ZZ name ZT";
             Assert.Equal(3, Model().Search(objArgs, new UID02141AE()).Wxf.Rows.Count);
+            objArgs.Top = 2;
+            Assert.Equal(2, Model().Search(objArgs, new UID02141AE()).Wxf.Rows.Count);
             objArgs.Data["T2"] = "SEGM_CODE";
             objArgs.Data["V2"] = "T2";
             List<VContexts> objRows = Model().Search(objArgs, new UID02141AE()).Wxf.Rows;

@@ -36,6 +36,7 @@ namespace Ixlelin.UserPanel.Tests
             Assert.Equal("ZT2", Code(cHtml));
             Assert.Contains("SEGM_CODE DataMiss", Post("ADDNEW", "VIEW", "ADDNEW", "Txt_SEGMTBM_SEGM_NAME01", "Name"));
             Assert.Null(Scalar("SELECT 1 FROM SEGMTBM WHERE SEGM_CODE = 'ZT2'"));
+            Assert.Contains("UID02141A Exception", Post("ADDNEW", "VIEW", "ADDNEW", "Txt_SEGMTBM_SEGM_CODE", "ZT3456789", "Txt_SEGMTBM_SEGM_NAME01", "Long"));
         }
 
         [Fact]
