@@ -154,10 +154,8 @@ namespace Ixlelin.UserPanel
             Wxf swxf = new Wxf();
 
             swxf.XDeclareStart();
-            AttributeMapping attributemapping;
-            foreach (AttributeMapping sattributemap in objQLite.AttributeMappings)
+            foreach (AttributeMapping attributemapping in objQLite.AttributeMappings)
             {
-                attributemapping = sattributemap;
                 swxf.XDeclare(attributemapping);
             }
             swxf.XDeclareFinal();
@@ -181,9 +179,8 @@ namespace Ixlelin.UserPanel
 
                 i = 0;
 
-                foreach (AttributeMapping sattributemap in objQLite.AttributeMappings)
+                foreach (AttributeMapping attributemapping in objQLite.AttributeMappings)
                 {
-                    attributemapping = sattributemap;
                     objValue = qr[i];
                     swxf[attributemapping.Name] = objValue;
 
@@ -194,7 +191,7 @@ namespace Ixlelin.UserPanel
                         {
                             cPK_DATA += "|";
                         }
-                        cPK_DATA += ((string)(ZZGeneral.Base64Encoder(attributemapping.ColumnName + "=" + objValue)));
+                        cPK_DATA += ZZGeneral.Base64Encoder(attributemapping.ColumnName + "=" + objValue);
                     }
 
                     i++;
@@ -228,7 +225,6 @@ namespace Ixlelin.UserPanel
                 _Entity.Exceptions.Add(new LogisticException("UID02141A", "NotAccessRight", ""));
                 return _Entity;
             }
-            List<UID02141AE> _Entitys = new List<UID02141AE>();
             CriteriaRetrieve objRetrieveEntity = new CriteriaRetrieve(typeof(SEGMTBMEntity));
 
 
@@ -236,20 +232,20 @@ namespace Ixlelin.UserPanel
 
             objCondition = objRetrieveEntity.NewCondition();
 
-            bool pp = _Setting.getBoolean("ZZOrderByAsc", "YES");
+            bool bOrderByAsc = _Setting.getBoolean("ZZOrderByAsc", "YES");
 
             switch (objEventArgs.UDEF_CODE)
             {
                 case "FIRST":
-                    objRetrieveEntity.OrderBy("SEGM_CODE", pp);
+                    objRetrieveEntity.OrderBy("SEGM_CODE", bOrderByAsc);
                     break;
                 case "LAST":
-                    objRetrieveEntity.OrderBy("SEGM_CODE", !pp);
+                    objRetrieveEntity.OrderBy("SEGM_CODE", !bOrderByAsc);
                     break;
                 case "NEXT":
                     if (_Entity.P_DATA == "")
                     {
-                        if (pp)
+                        if (bOrderByAsc)
                         {
                             objCondition.GreaterThan("SEGM_CODE", _Entity.SEGM_CODE);
                         }
@@ -261,7 +257,7 @@ namespace Ixlelin.UserPanel
                     }
                     else
                     {
-                        if (pp)
+                        if (bOrderByAsc)
                         {
                             objCondition.GreaterThan("SEGM_CODE", _Entity.P_DATA);
                         }
@@ -272,10 +268,10 @@ namespace Ixlelin.UserPanel
 
                     }
 
-                    objRetrieveEntity.OrderBy("SEGM_CODE", pp);
+                    objRetrieveEntity.OrderBy("SEGM_CODE", bOrderByAsc);
                     break;
                 case "PREV":
-                    if (pp)
+                    if (bOrderByAsc)
                     {
                         objCondition.LessThan("SEGM_CODE", _Entity.SEGM_CODE);
                     }
@@ -284,10 +280,10 @@ namespace Ixlelin.UserPanel
                         objCondition.GreaterThan("SEGM_CODE", _Entity.SEGM_CODE);
                     }
 
-                    objRetrieveEntity.OrderBy("SEGM_CODE", !pp);
+                    objRetrieveEntity.OrderBy("SEGM_CODE", !bOrderByAsc);
                     break;
                 case "CANCEL":
-                    objRetrieveEntity.OrderBy("SEGM_CODE", pp);
+                    objRetrieveEntity.OrderBy("SEGM_CODE", bOrderByAsc);
                     break;
                 case "LOOKUP":
                     ZZTrace.Debug(ZFILE_NAME, "...LOOKUP_COLUMN_NAME...[" + objEventArgs.Data["LOOKUP_COLUMN_NAME"]);
@@ -297,10 +293,10 @@ namespace Ixlelin.UserPanel
                     string LOOKUP_DATA = objEventArgs.Data["LOOKUP_DATA"];
 
                     LOOKUP_COLUMN_NAME += ";";
-                    string[] nms = LOOKUP_COLUMN_NAME.Split(';');
-                    for (int i = 0; i < nms.Length; i++)
+                    string[] columnnames = LOOKUP_COLUMN_NAME.Split(';');
+                    for (int i = 0; i < columnnames.Length; i++)
                     {
-                        string columnname = nms[i];
+                        string columnname = columnnames[i];
                         if (objEventArgs.Data.Count > 1)
                         {
                             Condition inCondition;
@@ -312,7 +308,7 @@ namespace Ixlelin.UserPanel
                             objCondition.Expression(columnname, LOOKUP_DATA);
                         }
                     }
-                    objRetrieveEntity.OrderBy("SEGM_CODE", pp);
+                    objRetrieveEntity.OrderBy("SEGM_CODE", bOrderByAsc);
                     break;
 
                 case "ACTIVETAB":
@@ -323,7 +319,7 @@ namespace Ixlelin.UserPanel
 
                     }
 
-                    objRetrieveEntity.OrderBy("SEGM_CODE", pp);
+                    objRetrieveEntity.OrderBy("SEGM_CODE", bOrderByAsc);
                     break;
 
 
@@ -334,45 +330,45 @@ namespace Ixlelin.UserPanel
 
                     }
 
-                    objRetrieveEntity.OrderBy("SEGM_CODE", pp);
+                    objRetrieveEntity.OrderBy("SEGM_CODE", bOrderByAsc);
                     break;
             }
 
 
             _DataPermission.AccessCondition(objCondition);
 
-            List<SEGMTBMEntity> _Entitys1 = Trans.RetrieveEntitys<SEGMTBMEntity>(objRetrieveEntity);
+            List<SEGMTBMEntity> _SEGMTBMEntitys = Trans.RetrieveEntitys<SEGMTBMEntity>(objRetrieveEntity);
 
 
 
-            ZZTrace.Debug(ZFILE_NAME, "...123456...[" + _Entitys1.Count);
+            ZZTrace.Debug(ZFILE_NAME, "...123456...[" + _SEGMTBMEntitys.Count);
 
-            if (_Entitys1.Count == 0 && objEventArgs.UDEF_CODE == "NEXT")
+            if (_SEGMTBMEntitys.Count == 0 && objEventArgs.UDEF_CODE == "NEXT")
             {
                 _Entity.Exceptions.Add(new LogisticException("SEGM_CODE", "DataEOF", "DataEOF"));
                 return _Entity;
             }
-            else if (_Entitys1.Count == 0 && objEventArgs.UDEF_CODE == "PREV")
+            else if (_SEGMTBMEntitys.Count == 0 && objEventArgs.UDEF_CODE == "PREV")
             {
                 _Entity.Exceptions.Add(new LogisticException("SEGM_CODE", "DataBOF", "DataBOF"));
                 return _Entity;
             }
-            else if (_Entitys1.Count == 0 && (objEventArgs.UDEF_CODE == "FIRST" || objEventArgs.UDEF_CODE == "LAST"))
+            else if (_SEGMTBMEntitys.Count == 0 && (objEventArgs.UDEF_CODE == "FIRST" || objEventArgs.UDEF_CODE == "LAST"))
             {
                 _Entity.Exceptions.Add(new LogisticException("SEGM_CODE", "DataBlank", "DataBlank"));
                 return _Entity;
             }
-            else if (_Entitys1.Count == 0 && objEventArgs.UDEF_CODE == "LOOKUP")
+            else if (_SEGMTBMEntitys.Count == 0 && objEventArgs.UDEF_CODE == "LOOKUP")
             {
 
             }
-            else if (_Entitys1.Count == 0 && objEventArgs.UDEF_CODE == "ACTIVETAB")
+            else if (_SEGMTBMEntitys.Count == 0 && objEventArgs.UDEF_CODE == "ACTIVETAB")
             {
 
             }
             else
             {
-                if (_Entitys1.Count == 0)
+                if (_SEGMTBMEntitys.Count == 0)
                 {
                     if (objEventArgs.UDEF_CODE == "CANCEL")
                     {
@@ -382,7 +378,7 @@ namespace Ixlelin.UserPanel
                 else
                 {
 
-                    SEGMTBMEntity objEntity = _Entitys1[0];
+                    SEGMTBMEntity objEntity = _SEGMTBMEntitys[0];
 
 
                     ZZTrace.IXLELIN_DEBUG_LOG = true;
@@ -639,7 +635,7 @@ namespace Ixlelin.UserPanel
         #region "User Define"
 
 
-        public UID02141AE UserDefine(XEventArgs cMethod, UID02141AE _Entity)
+        public UID02141AE UserDefine(XEventArgs objEventArgs, UID02141AE _Entity)
         {
             return _Entity;
         }
