@@ -103,9 +103,9 @@ namespace Ixlelin.UserPanel
       UID02141AE _Entity  = _UID02141AM.Retrieves(_XEventArgs, _Param);
       ZZTrace.Debug(ZFILE_NAME, "...123456...DATA_STATUS_CODE2 "+_Entity.DATA_STATUS_CODE);
             
-      foreach (LogisticException Exception in _Entity.Exceptions)
+      foreach (LogisticException objException in _Entity.Exceptions)
       {
-        ZZTrace.Debug(ZFILE_NAME, "...123456...Exceptions "+Exception.Name+" - "+Exception.Logistic+" - "+Exception.Refx);
+        ZZTrace.Debug(ZFILE_NAME, "...123456...Exceptions "+objException.Name+" - "+objException.Logistic+" - "+objException.Refx);
       }
       ZZTrace.Debug(ZFILE_NAME, "...123456...Count "+_Entity.Exceptions.Count);
       ZZTrace.Debug(ZFILE_NAME, _Entity.SEGM_CODE);
@@ -149,9 +149,9 @@ namespace Ixlelin.UserPanel
       UID02141AE _Entity  = _UID02141AM.Update(_UID02141AV.Entity);
       ZZTrace.Debug(ZFILE_NAME, "...123456...DATA_STATUS_CODE2 "+_Entity.DATA_STATUS_CODE);
 
-      foreach (LogisticException Exception in _Entity.Exceptions)
+      foreach (LogisticException objException in _Entity.Exceptions)
       {
-        ZZTrace.Debug(ZFILE_NAME, "...123456...Exceptions "+Exception.Name+" - "+Exception.Logistic+" - "+Exception.Refx);
+        ZZTrace.Debug(ZFILE_NAME, "...123456...Exceptions "+objException.Name+" - "+objException.Logistic+" - "+objException.Refx);
       }
       ZZTrace.Debug(ZFILE_NAME, "...123456...Count "+_Entity.Exceptions.Count);
       // The entity and stage codes are copied to the view only on success, so on failure the view
@@ -171,9 +171,9 @@ namespace Ixlelin.UserPanel
       UID02141AE _Entity  = _UID02141AM.AddNew(_UID02141AV.Entity);
       ZZTrace.Debug(ZFILE_NAME, "...123456...DATA_STATUS_CODE2 "+_Entity.DATA_STATUS_CODE);
       
-      foreach (LogisticException Exception in _Entity.Exceptions)
+      foreach (LogisticException objException in _Entity.Exceptions)
       {
-        ZZTrace.Debug(ZFILE_NAME, "...123456...Exceptions "+Exception.Name+" - "+Exception.Logistic+" - "+Exception.Refx);
+        ZZTrace.Debug(ZFILE_NAME, "...123456...Exceptions "+objException.Name+" - "+objException.Logistic+" - "+objException.Refx);
       }
       ZZTrace.Debug(ZFILE_NAME, "...123456...Count "+_Entity.Exceptions.Count);
       if (_Entity.Exceptions.Count == 0)
@@ -240,10 +240,10 @@ namespace Ixlelin.UserPanel
 
         ZZTrace.Debug(ZFILE_NAME, "Process");
       }
-      catch (LogisticException Exception)
+      catch (LogisticException objException)
       {
-        _UID02141AV.Exceptions.Add(Exception);
-        ZZTrace.Error(ZFILE_NAME, Exception);
+        _UID02141AV.Exceptions.Add(objException);
+        ZZTrace.Error(ZFILE_NAME, objException);
         // A failing rollback is traced but not rethrown, so the finally block still closes the
         // context.
         try
@@ -255,10 +255,10 @@ namespace Ixlelin.UserPanel
           ZZTrace.Error(ZFILE_NAME, e);
         }
       }
-      catch (Exception Exception) 
+      catch (Exception objException) 
       {
-        _UID02141AV.Exceptions.Add(new LogisticException("UID02141A", "Exception", Exception.Message));
-        ZZTrace.Error(ZFILE_NAME, Exception);
+        _UID02141AV.Exceptions.Add(new LogisticException("UID02141A", "Exception", objException.Message));
+        ZZTrace.Error(ZFILE_NAME, objException);
         try
         {
           Trans.RollBack();
@@ -281,7 +281,6 @@ namespace Ixlelin.UserPanel
       _UID02141AV.OnInit(objHttpContext);
       // The view is initialised first because the database name, event arguments, status and logon
       // id are all read from it.
-      DbName          = _UID02141AV.DbName;
       DbName          = _UID02141AV.DbName;
       ZZEventArgs     = _UID02141AV.ZZEventArgs;
       ZZVIEW_STATUS_CODE  = _UID02141AV.ZZVIEW_STATUS_CODE;
