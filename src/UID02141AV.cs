@@ -61,7 +61,7 @@ namespace Ixlelin.UserPanel
 
         // 封裝使用者的動作(用以在事件的前、中、後，使用 objXEventArgs 接受並保存當時的狀態)
         private XEventArgs objXEventArgs = new XEventArgs();
-        private Ixlelin.Framework.ZZDocsPermission _DocsPermission = new Ixlelin.Framework.ZZDocsPermission();
+        private ZZDocsPermission _DocsPermission = new ZZDocsPermission();
         private XStatus _STATUS_DATA = new XStatus();
         private XConvert _Convert = new XConvert();
         private WebLookup _WebLookup = new WebLookup();
@@ -88,7 +88,7 @@ namespace Ixlelin.UserPanel
         /// <summary>
         /// Controls made from the custom field definitions, in the order they were read.
         /// </summary>
-        private List<Ixlelin.Framework.Business.AComponent> _ZZCDFElect = new List<Ixlelin.Framework.Business.AComponent>();
+        private List<AComponent> _ZZCDFElect = new List<AComponent>();
 
         #endregion
 
@@ -203,7 +203,7 @@ namespace Ixlelin.UserPanel
             {
                 LOGON_LANG = xLive[ZZLiveBlock].getValue("LOGON_LANG");
             }
-            //10.	Set the attributes of the converter.
+            // Set the attributes of the converter.
             _Convert.ZZLiveBlock = ZZLiveBlock;
             _Convert.Trans = Trans;
 
@@ -530,7 +530,6 @@ namespace Ixlelin.UserPanel
             objSEGMTBM_XUID_CODE.Text = "UID02141A";
             oXForm.AuthObject(objSEGMTBM_XUID_CODE);
 
-            string strlbl_XUID_CODE = _Captions.Caption(UID_CODE, "lbl_XUID_CODE");
 			
             // Field dependencies are read and attached after every control has been added, custom
             // ones included, so they can point to any of them.
